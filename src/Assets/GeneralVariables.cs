@@ -47,7 +47,7 @@ public class GeneralVariables : MonoBehaviour
             }
 
             // Reset the timer
-            timer = 1f;
+            timer += 1f;
         }
         UpdateLives();
         UpdateCurrency();
