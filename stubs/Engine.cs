@@ -148,9 +148,7 @@ namespace UnityEngine
         // Empties the scene (as unloading it would) and the input, and seeds Random again.
         public static void Reset()
         {
-            foreach (var o in Objects) o.destroyed = true;
-            Sync();
-            Objects.Clear();
+            DestroyNow(Objects);
             touching.Clear();
             Resources.assets.Clear();
             Input.held.Clear();
@@ -167,11 +165,16 @@ namespace UnityEngine
             Each("Update");
             foreach (var c in coroutines.ToArray())
                 if (coroutines.Contains(c) && (c.wait -= step) <= 0) Advance(c);
-            foreach (var o in pending) o.destroyed = true;
+            DestroyNow(pending);
             pending.Clear();
+            Input.EndFrame();
+        }
+
+        static void DestroyNow(IEnumerable<GameObject> objects)
+        {
+            foreach (var o in objects) o.destroyed = true;
             Sync();
             Objects.RemoveAll(o => o.destroyed);
-            Input.EndFrame();
         }
 
         // Awake and OnEnable for behaviours that came alive, OnDisable for those that went.
@@ -205,7 +208,7 @@ namespace UnityEngine
 
         static void Each(string message)
         {
-            foreach (var b in Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.live).ToArray())
+            foreach (var b in Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray())
             {
                 if (!b.live) continue;
                 if (!b.started) Send(b, "Start");
