@@ -178,10 +178,12 @@ public class GameTests
         Assert.All(s.leaves, l => Assert.Same(l.spriteL2, l.GetComponent<RawImage>().texture));
         Assert.All(s.leaves, l => Assert.True(l.gameObject.activeSelf));
 
+        s.scissor.HorizontalSpeed = 15;
         WalkTo(Plants[0]);
         s.Do("E 0.1");
-        s.Do("Space 0.02");
         Cut(-120);
+        s.Do("- 1.1");
+        s.Do("Space 0.02");
         Cut(0);
         Cut(120);
         Assert.Equal((6, "ENEMY 1:\t0"), (s.gv.currency, s.es.waveenemies.text[..10]));

@@ -14,6 +14,7 @@ public class MoveMG1 : MonoBehaviour
     bool isReading2 = false;
     bool isReading3 = false;
     bool canPress = true;
+    bool cut1, cut2, cut3;
     int Perfect = 0;
     public GameObject panel;
 
@@ -55,25 +56,28 @@ public class MoveMG1 : MonoBehaviour
         {
             StartCoroutine(ScissorCd());
             Perfect++;
-            if (isReading1)
+            if (isReading1 && !cut1)
             {
 
                 leaf1.gameObject.GetComponent<LeafChange>().ChangeActivation();
+                cut1 = true;
                 counter++;
 
                 StartCoroutine(DisableLeaf1());
             }
-            if (isReading2)
+            if (isReading2 && !cut2)
             {
                 leaf2.gameObject.GetComponent<LeafChange>().ChangeActivation();
+                cut2 = true;
                 counter++;
 
                 StartCoroutine(DisableLeaf2());
             }
-            if (isReading3)
+            if (isReading3 && !cut3)
             {
 
                 leaf3.gameObject.GetComponent<LeafChange>().ChangeActivation();
+                cut3 = true;
                 counter++;
 
                 StartCoroutine(DisableLeaf3());
@@ -180,6 +184,7 @@ public class MoveMG1 : MonoBehaviour
         leaf1.gameObject.GetComponent<LeafChange>().Return();
         leaf2.gameObject.GetComponent<LeafChange>().Return();
         leaf3.gameObject.GetComponent<LeafChange>().Return();
+        cut1 = cut2 = cut3 = false;
 
 
 
