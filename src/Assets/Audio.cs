@@ -4,9 +4,9 @@ using UnityEngine.Audio;
 public class Audio : MonoBehaviour
 {
     public AudioMixer AM;
-    float pitchTiles = 1;
-    float firstTime;
-    float alphaTime;
+    float pitch = 1;
+    float elapsed;
+    float stepTimer;
     void Start()
     {
         
@@ -14,16 +14,16 @@ public class Audio : MonoBehaviour
 
     void Update()
     {
-        firstTime += Time.deltaTime;
-        if(firstTime > 30) {
-            alphaTime += Time.deltaTime;
-            if(alphaTime > 1) {
-                pitchTiles += 0.005f;
-                alphaTime = 0;
+        elapsed += Time.deltaTime;
+        if(elapsed > 30) {
+            stepTimer += Time.deltaTime;
+            if(stepTimer > 1) {
+                pitch += 0.005f;
+                stepTimer = 0;
             }
                
 
-            AM.SetFloat("ChangerPitch", pitchTiles);
+            AM.SetFloat("ChangerPitch", pitch);
         }
     }
 }
