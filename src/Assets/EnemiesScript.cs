@@ -22,10 +22,10 @@ public class EnemiesScript : MonoBehaviour
         Wave = 1;
       
         UpdateEnemies();
-        foreach (var aa in Resources.LoadAll<GameObject>("ai/"))
+        foreach (var prefab in Resources.LoadAll<GameObject>("ai/"))
         {
            
-                ai.Add(aa);  
+                ai.Add(prefab);  
         }
 
         SpawnEnemies();

@@ -77,9 +77,9 @@ public class GeneralVariables : MonoBehaviour
     }
 
     void UpdateLives() {
-        var xd = lives;
-        if(lives < 0) { xd = 0; }
-        livestext.text = xd.ToString();
+        var shown = lives;
+        if(lives < 0) { shown = 0; }
+        livestext.text = shown.ToString();
     }
 
 
