@@ -46,10 +46,10 @@ public class EnemiesScript : MonoBehaviour
         if (zeros)
         {
             levels[0]++;
-            levels[Wave % 3]++;
+            levels[Wave % levels.Length]++;
             Wave++;
             OnWaveChanged?.Invoke();
-            for (int i = 0; i < 3; i++) { waves[i] = levels[i]; }
+            for (int i = 0; i < levels.Length; i++) { waves[i] = levels[i]; }
             UpdateEnemies();
             SpawnEnemies();
         }
