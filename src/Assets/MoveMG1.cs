@@ -15,7 +15,7 @@ public class MoveMG1 : MonoBehaviour
     bool isReading3 = false;
     bool canPress = true;
     bool cut1, cut2, cut3;
-    int Perfect = 0;
+    int presses = 0;
     public GameObject panel;
 
 
@@ -55,7 +55,7 @@ public class MoveMG1 : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Space) && canPress)
         {
             StartCoroutine(ScissorCd());
-            Perfect++;
+            presses++;
             if (isReading1 && !cut1)
             {
 
@@ -86,7 +86,7 @@ public class MoveMG1 : MonoBehaviour
 
         if(counter == 3) {
 
-            if (Perfect == 3)
+            if (presses == 3)
             {
                 gv.currency += 5;
 
@@ -98,7 +98,7 @@ public class MoveMG1 : MonoBehaviour
 
             StartCoroutine(Bye());
             counter = 0;
-            Perfect = 0;
+            presses = 0;
             es.waves[0]--;
             es.UpdateEnemies();
         }
