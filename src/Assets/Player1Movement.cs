@@ -45,7 +45,7 @@ public class Player1Movement : MonoBehaviour
         }
 
 
-        UpdatePrize();
+        UpdatePrice();
 
     }
 
@@ -86,7 +86,7 @@ public class Player1Movement : MonoBehaviour
         }
     }
 
-    void UpdatePrize() {
+    void UpdatePrice() {
        prize.text = bootsPrize.ToString();
     }
 
